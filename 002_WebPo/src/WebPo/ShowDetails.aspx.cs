@@ -16,6 +16,10 @@ using System.Xml;
 
 public partial class ShowDetails : System.Web.UI.Page
 {
+    protected TextBox txtSalesDocumentNo, txtPurchaseNo, txtOldPartnerNo, txtNewPartnerNo, txtTitle;
+    protected TextBox txtName, txtStreet, txtCountry, txtPostalCode, txtCity, txtTelephoneNo;
+    protected Label lblMessage;
+
     protected void Page_Load(object sender, EventArgs e)
     {
         if (Request.QueryString["ordid"] != null) 

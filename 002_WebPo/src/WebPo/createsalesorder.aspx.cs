@@ -12,6 +12,12 @@ using System.Web.UI.WebControls.WebParts;
 
 public partial class createsalesorder : System.Web.UI.Page 
 {
+    protected TextBox txtOrderNumber, txtDate, txtSalesOrderTotal, txtCustomerID, txtFirstName, txtLastName;
+    protected TextBox txtBName, txtBStreet1, txtBStreet2, txtBCity, txtBState, txtBCountry, txtBZip, txtBPhone;
+    protected TextBox txtSName, txtSStreet1, txtSStreet2, txtSCity, txtSState, txtSCountry, txtSZip, txtSPhone;
+    protected Repeater rptPurchaseOrder;
+    protected RadioButton rbBizTalk;
+    protected Label lblErrorMessage;
     DataTable dtOrderDetails;
 
     protected void Page_Load(object sender, EventArgs e)

@@ -8,7 +8,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 
-public class _Default : System.Web.UI.Page 
+public partial class _Default : System.Web.UI.Page 
 {
     protected Label Label1;
     protected HyperLink HyperLink1;
@@ -17,9 +17,6 @@ public class _Default : System.Web.UI.Page
     protected GridView gvOrders;
     protected HtmlForm form1;
 
-    protected void Page_Load(object sender, EventArgs e)
-    {
-    }
     protected void rbBizTalk_CheckedChanged(object sender, EventArgs e)
     {
         Session["AppType"] = "BizTalk";
