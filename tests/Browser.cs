@@ -20,5 +20,5 @@ public class Browser
 
     public string Label(string id) => WebUtility.HtmlDecode(Regex.Match(Page, $"id=\"{id}\">([^<]*)<").Groups[1].Value);
 
-    public string Box(string name) => WebUtility.HtmlDecode(Regex.Match(Page, $"name=\"{Regex.Escape(name)}\"[^>]*value=\"([^\"]*)\"").Groups[1].Value);
+    public string Box(string name) => WebUtility.HtmlDecode(Regex.Match(Page, $"<input[^>]*?(?:value=\"([^\"]*)\" )?name=\"{name}\"").Groups[1].Value);
 }
