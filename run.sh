@@ -6,9 +6,11 @@ cd "$(dirname "$0")"
 dotnet build -nologo -v q 002_WebPo/src/WebPo
 mkdir -p stubs/bin
 mcs -nologo -out:stubs/bin/SqlServer.exe -r:System.Data -r:Mono.Data.Sqlite stubs/SqlServer.cs
+mcs -nologo -out:stubs/bin/SapXi.exe stubs/SapXi.cs
 trap 'kill $(jobs -p) 2>/dev/null' EXIT
 mono stubs/bin/SqlServer.exe &
-fastcgi-mono-server4 /applications=/:$PWD/002_WebPo/src/WebPo /socket=tcp:127.0.0.1:9000 &
+mono stubs/bin/SapXi.exe &
+fastcgi-mono-server4 /applications=/:$PWD/002_WebPo/src/WebPo,/BizTalk:$PWD/stubs/BizTalk /socket=tcp:127.0.0.1:9000 &
 nginx -p "$PWD/" -c 002_WebPo/src/nginx.conf &
 for i in $(seq 60); do curl -sf -o /dev/null http://127.0.0.1:8080/ && break; sleep 1; done
 echo "WebPo: http://127.0.0.1:8080/"

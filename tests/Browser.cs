@@ -1,7 +1,7 @@
 using System.Net;
 using System.Text.RegularExpressions;
 
-// Drives the running site as a browser does: keeps the session cookie and posts back the page's hidden fields.
+// Drives the running site as a browser does: keeps the session cookie and posts back the page's hidden fields and text boxes.
 public class Browser
 {
     readonly HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() })
@@ -12,13 +12,23 @@ public class Browser
 
     public string Post(string path, Dictionary<string, string> fields)
     {
-        var form = Regex.Matches(Page, "type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\"")
-            .ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value);
+        var form = Inputs();
         foreach (var field in fields) form[field.Key] = field.Value;
         return Page = client.PostAsync(path, new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
     }
 
-    public string Label(string id) => WebUtility.HtmlDecode(Regex.Match(Page, $"id=\"{id}\">([^<]*)<").Groups[1].Value);
+    Dictionary<string, string> Inputs()
+    {
+        var inputs = new Dictionary<string, string>();
+        foreach (Match input in Regex.Matches(Page, "<input [^>]*>"))
+        {
+            var a = Regex.Matches(input.Value, "(\\w+)=\"([^\"]*)\"").ToDictionary(m => m.Groups[1].Value, m => WebUtility.HtmlDecode(m.Groups[2].Value));
+            if (a["type"] is "hidden" or "text") inputs[a["name"]] = a.GetValueOrDefault("value", "");
+        }
+        return inputs;
+    }
 
-    public string Box(string name) => WebUtility.HtmlDecode(Regex.Match(Page, $"<input[^>]*?(?:value=\"([^\"]*)\" )?name=\"{name}\"").Groups[1].Value);
+    public string Box(string name) => Inputs()[name];
+
+    public string Label(string id) => WebUtility.HtmlDecode(Regex.Match(Page, $"id=\"{id}\">([^<]*)<").Groups[1].Value);
 }

@@ -22,7 +22,7 @@ public partial class ShowDetails : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (Request.QueryString["ordid"] != null) 
+        if (!IsPostBack && Request.QueryString["ordid"] != null) 
         {
             string strOrderId = Request.QueryString["ordid"].ToString();
             ShowOrderDetails(strOrderId);
