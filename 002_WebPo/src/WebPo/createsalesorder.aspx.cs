@@ -18,6 +18,7 @@ public partial class createsalesorder : System.Web.UI.Page
     protected Repeater rptPurchaseOrder;
     protected RadioButton rbBizTalk;
     protected Label lblErrorMessage;
+
     DataTable dtOrderDetails;
 
     protected void Page_Load(object sender, EventArgs e)
