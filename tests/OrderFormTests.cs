@@ -12,11 +12,11 @@ public class OrderFormTests
         return dir;
     }
 
-    static string NoOrderFile(string folder)
+    static string NoOrderFiles(string folder)
     {
-        var file = Orders + folder + "/Order.txt";
-        if (File.Exists(file)) File.Delete(file);
-        return file;
+        var dir = Orders + folder;
+        if (Directory.Exists(dir)) Directory.Delete(dir, true);
+        return dir;
     }
 
     static Browser OrderWithTwoItems()
@@ -48,7 +48,7 @@ public class OrderFormTests
     {
         var browser = OrderWithTwoItems();
         Assert.Equal("25", browser.Label("rptPurchaseOrder_ctl01_lblLineItemTotal_0"));
-        var file = NoOrderFile("BizTalk");
+        var dir = NoOrderFiles("BizTalk");
         CreateOrder(browser, "rbBizTalk", "2026-12-01");
         Assert.Equal("Purchase Order file generated successfully", browser.Label("lblErrorMessage"));
         Assert.Equal(string.Join("\n",
@@ -57,25 +57,26 @@ public class OrderFormTests
             "REBName" + new string(' ', 55) + "BStreet1" + new string(' ', 52) + "BCity" + new string(' ', 65) + "BZip" + new string(' ', 21),
             "WESName" + new string(' ', 55) + "SStreet1" + new string(' ', 52) + "SCity" + new string(' ', 65) + "SZip" + new string(' ', 21),
             "LIA1        Widget                                            2    12.50     25.00     ",
-            "LIB2        Gadget                                            3    4.00      12.00     "), File.ReadAllText(file));
+            "LIB2        Gadget                                            3    4.00      12.00     "), File.ReadAllText(Directory.GetFiles(dir).Single()));
     }
 
     [Fact]
-    public void CreateOrderWithSapXiWritesIntoItsFolder()
+    public void EachOrderWithSapXiGetsItsOwnFileInItsFolder()
     {
         var browser = OrderWithTwoItems();
-        var file = NoOrderFile("SAPXI");
+        var dir = NoOrderFiles("SAPXI");
         CreateOrder(browser, "rbSAPXI", "2026-12-01");
-        Assert.StartsWith("H      47112026120137.00", File.ReadAllText(file));
+        CreateOrder(browser, "rbSAPXI", "2026-12-01");
+        Assert.Equal(2, Directory.GetFiles(dir).Count(file => File.ReadAllText(file).StartsWith("H      47112026120137.00")));
     }
 
     [Fact]
     public void AnOrderDateThatIsNoDateShowsTheErrorAndWritesNoFile()
     {
         var browser = OrderWithTwoItems();
-        var file = NoOrderFile("BizTalk");
+        var dir = NoOrderFiles("BizTalk");
         CreateOrder(browser, "rbBizTalk", "soon");
         Assert.StartsWith("Error:-", browser.Label("lblErrorMessage"));
-        Assert.False(File.Exists(file));
+        Assert.Empty(Directory.GetFiles(dir));
     }
 }

@@ -43,5 +43,8 @@ public class OrdersTests
         browser.Get("ShowDetails.aspx?ordid=2003");
         Assert.Equal("", browser.Box("txtPurchaseNo"));
         Assert.Equal("", browser.Box("txtName"));
+        browser = new Browser(); // no system chosen
+        browser.Get("ShowDetails.aspx?ordid=1005");
+        Assert.Equal("", browser.Box("txtName"));
     }
 }

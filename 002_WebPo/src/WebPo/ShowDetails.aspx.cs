@@ -22,7 +22,7 @@ public partial class ShowDetails : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!IsPostBack && Request.QueryString["ordid"] != null) 
+        if (!IsPostBack && Request.QueryString["ordid"] != null && Session["AppType"] != null) 
         {
             string strOrderId = Request.QueryString["ordid"].ToString();
             ShowOrderDetails(strOrderId);
@@ -142,11 +142,11 @@ public partial class ShowDetails : System.Web.UI.Page
             string xml;
 
             xml = "<ns0:Address xmlns:ns0='http://vendor.example/tco_to_sapR3_Synchronous'>";
-            xml = xml + "<SalesDocument>" + txtSalesDocumentNo.Text + "</SalesDocument>";
-            xml = xml + "<OrderHeader><PurchaseNo>" + txtPurchaseNo.Text + "</PurchaseNo></OrderHeader>";
+            xml = xml + "<SalesDocument>" + HttpUtility.HtmlEncode(txtSalesDocumentNo.Text) + "</SalesDocument>";
+            xml = xml + "<OrderHeader><PurchaseNo>" + HttpUtility.HtmlEncode(txtPurchaseNo.Text) + "</PurchaseNo></OrderHeader>";
 
-            xml = xml + "<Partners><Partner_Old>" + txtOldPartnerNo.Text + "</Partner_Old>";
-            xml = xml + "<Partner_New>" + txtNewPartnerNo.Text + "</Partner_New>";
+            xml = xml + "<Partners><Partner_Old>" + HttpUtility.HtmlEncode(txtOldPartnerNo.Text) + "</Partner_Old>";
+            xml = xml + "<Partner_New>" + HttpUtility.HtmlEncode(txtNewPartnerNo.Text) + "</Partner_New>";
             xml = xml + "</Partners></ns0:Address>";
 
             string Path;
@@ -176,7 +176,7 @@ public partial class ShowDetails : System.Web.UI.Page
             respXML.LoadXml(respStream.ReadToEnd()); 
             XmlNode Status = respXML.SelectSingleNode("/*[local-name()='POAck' and namespace-uri()='http://contoso.com/tco_to_sap_r3_Sync.POAck']/*[local-name()='Return' and namespace-uri()='']/*[local-name()='Status' and namespace-uri()='']");
             
-            lblMessage.Text += (HttpUtility.HtmlEncode("Your order status is: " + Status.InnerXml));
+            lblMessage.Text += (HttpUtility.HtmlEncode("Your order status is: " + Status.InnerText));
         }
         catch (Exception exp)
         {

@@ -174,7 +174,7 @@ public partial class createsalesorder : System.Web.UI.Page
     {
         FileInfo myFile;
         StreamWriter myFileStr;
-        string strFileName = "Order.txt";
+        string strFileName = "Order" + Guid.NewGuid() + ".txt";
 
         try
         {
