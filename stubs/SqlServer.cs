@@ -79,7 +79,7 @@ class SqlServer
             {
                 SqliteConnection db = new SqliteConnection("Data Source=:memory:");
                 db.Open();
-                new SqliteCommand(File.ReadAllText("002_WebPo/src/WebPo/App_Data/Orders.sql") + File.ReadAllText("stubs/" + name + ".sql"), db).ExecuteNonQuery();
+                new SqliteCommand(File.ReadAllText("src/WebPo/App_Data/Orders.sql") + File.ReadAllText("stubs/" + name + ".sql"), db).ExecuteNonQuery();
                 Databases[name] = db;
             }
             return Databases[name];
