@@ -1,6 +1,6 @@
 using Xunit;
 
-// Jobs 3 and 4: Submit on ShowDetails.aspx sends the changed address to BizTalk or SAP XI, as chosen on the start page.
+// Submit on ShowDetails.aspx sends the changed address to BizTalk or SAP XI, as chosen on the start page.
 public class AddressChangeTests
 {
     static Browser Submit(string system, string order)

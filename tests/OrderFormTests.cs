@@ -1,6 +1,6 @@
 using Xunit;
 
-// Jobs 5 and 6: line items on createsalesorder.aspx and the purchase order file it writes.
+// Line items on createsalesorder.aspx and the purchase order file it writes.
 public class OrderFormTests
 {
     static readonly string Orders = Root() + "/orders/";

@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Jobs 1 and 2: the recent orders on Default.aspx and an order's details, from the database of the chosen system.
+// The recent orders on Default.aspx and an order's details, from the database of the chosen system.
 public class OrdersTests
 {
     public static Browser Choose(string system)
