@@ -50,12 +50,12 @@ public partial class ShowDetails : System.Web.UI.Page
         
         cnnOrderDetails.Open();
 
-        SqlCommand cnnSql = new SqlCommand();
-        cnnSql.Connection = cnnOrderDetails;
-        cnnSql.CommandText = "SELECT * FROM [Orders] WHERE [OrderNo] = @OrderNo";
-        cnnSql.Parameters.AddWithValue("@OrderNo", strOrdNo);
+        SqlCommand cmdOrderDetails = new SqlCommand();
+        cmdOrderDetails.Connection = cnnOrderDetails;
+        cmdOrderDetails.CommandText = "SELECT * FROM [Orders] WHERE [OrderNo] = @OrderNo";
+        cmdOrderDetails.Parameters.AddWithValue("@OrderNo", strOrdNo);
         
-        drOrderDetails = cnnSql.ExecuteReader();
+        drOrderDetails = cmdOrderDetails.ExecuteReader();
         
         if (drOrderDetails.HasRows) 
         {
@@ -149,11 +149,8 @@ public partial class ShowDetails : System.Web.UI.Page
             xml = xml + "<Partner_New>" + HttpUtility.HtmlEncode(txtNewPartnerNo.Text) + "</Partner_New>";
             xml = xml + "</Partners></ns0:Address>";
 
-            string Path;
-            //choose sender endpoint
-            Path = URL;
             //http post connection
-            HttpWebRequest req = (HttpWebRequest)WebRequest.Create(Path);
+            HttpWebRequest req = (HttpWebRequest)WebRequest.Create(URL);
             req.Method = "POST";
 
             ASCIIEncoding encoding = new ASCIIEncoding();
