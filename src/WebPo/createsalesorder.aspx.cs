@@ -1,6 +1,7 @@
 using System;
 using System.Text;
-using System.IO;using System.Configuration;
+using System.IO;
+using System.Configuration;
 using System.Data;
 using System.Linq;
 using System.Web;
@@ -66,10 +67,10 @@ public partial class createsalesorder : System.Web.UI.Page
         {
             string strItemNumber = ((TextBox)e.Item.FindControl("txtItemNumber")).Text.ToString();
             string strProductName = ((TextBox)e.Item.FindControl("txtProductName")).Text.ToString();
-            string intQuantity = ((TextBox)e.Item.FindControl("txtQuantity")).Text.ToString();
-            string dblUnitPrice = ((TextBox)e.Item.FindControl("txtUnitPrice")).Text.ToString();
+            string strQuantity = ((TextBox)e.Item.FindControl("txtQuantity")).Text.ToString();
+            string strUnitPrice = ((TextBox)e.Item.FindControl("txtUnitPrice")).Text.ToString();
 
-            AddNewLineItem(strItemNumber, strProductName, Convert.ToInt16(intQuantity), Convert.ToDouble(dblUnitPrice));
+            AddNewLineItem(strItemNumber, strProductName, Convert.ToInt16(strQuantity), Convert.ToDouble(strUnitPrice));
         }
     }
 
@@ -100,7 +101,7 @@ public partial class createsalesorder : System.Web.UI.Page
         }
         else
         {
-            strPath = ConfigurationManager.AppSettings["SAPXIPath"].ToString();;
+            strPath = ConfigurationManager.AppSettings["SAPXIPath"].ToString();
         }
 
         CreateFlatFile(strPath);
